@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayerData : MonoBehaviour
+{
+    public int userLevel;
+    public int userLevelProgress;
+    public int maxUserPower = 8;
+}
