@@ -388,6 +388,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
 		if (TimeManagement.instance.currentUserPower >= 2)
 		{
 			TimeManagement.instance.currentUserPower -= 2;
+			Constants.SetUserPower(TimeManagement.instance.currentUserPower);
 			loadingScreenObject.SetActive(true);
 			SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
 		}

@@ -61,6 +61,8 @@ public class Menu : MonoBehaviour
             SoundManager.instance.set_AudioListinerMusic(1, (Constants.GetMusicStatus() == 0));
             SoundManager.instance.playMusic_Sound(SoundManager.instance.MM);
         }
+        musicImage.sprite = Constants.GetMusicStatus() == 1 ? toggleOnSprite : toggleOffSprite;
+        soundImage.sprite = Constants.GetSoundStatus() == 1 ? toggleOnSprite : toggleOffSprite;
 
         // One-shot flag. It is cleared before acting, so the power dialog opens only once per
         // request.
@@ -189,8 +191,8 @@ public class Menu : MonoBehaviour
         }
         else if (LevelSelection.activeInHierarchy)
         {
-            MainMenu.SetActive(false);
-            LevelSelection.SetActive(true);
+            MainMenu.SetActive(true);
+            LevelSelection.SetActive(false);
         }
     }
 

@@ -62,7 +62,7 @@ public class Objective : MonoBehaviour
 
     public void ManageStoreButtons()
     {
-        removeAdsButton.SetActive(!ConsoliPELDERIXUtills.areAdsRemoved());
+        removeAdsButton.SetActive(!ConsoliGSSUtills.areAdsRemoved());
         unlockAllLevelsButton.SetActive(Constants.GetUnlockedLevels() != Constants.GetTotalLevels());
         unlockEverythingButton.SetActive(Constants.GetUnlockEverything() == 0);
         unlimitedArrowsButton.SetActive(Constants.GetUnlimitedArrows() == 0);
@@ -158,7 +158,7 @@ public class Objective : MonoBehaviour
         int userLevel = Constants.GetUserLevel();
         if ((userLevelProgress + pointsToAdd) < Constants.USER_POINTS_PER_LEVEL_ARRAY[userLevel - 1])
         {
-            Constants.SetUserLevelProgress(pointsToAdd);
+            Constants.SetUserLevelProgress(userLevelProgress + pointsToAdd);
         }
         else
         {
@@ -174,23 +174,24 @@ public class Objective : MonoBehaviour
     public void WatchVideoToGetArrows()
     {
         rewardType = RewardType.MoreArrows;
-        ConsoliPELDERIXUtills.showRewardedVideo();
+        ConsoliGSSUtills.showRewardedVideo();
     }
     public void WatchVideoToDoubleCoins()
     {
         rewardType = RewardType.DoubleCoins;
-        ConsoliPELDERIXUtills.showRewardedVideo();
+        ConsoliGSSUtills.showRewardedVideo();
     }
     public void WatchVideoToRevivePlayer()
     {
         rewardType = RewardType.RevivePlayer;
-        ConsoliPELDERIXUtills.showRewardedVideo();
+        ConsoliGSSUtills.showRewardedVideo();
     }
     public void RevivePlayer()
     {
         LevelModel.instance.player.invulnerable = true;
         LevelModel.instance.player.HealPlayer(LevelModel.instance.playerHealth, false);
         Gameplay_Script_Handler.gsh.level_fail.SetActive(false);
+        LevelModel.instance.gameObject.SetActive(true);
         Time.timeScale = 1;
         Gameplay_Script_Handler.gsh.ShowGPButtons();
 

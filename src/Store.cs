@@ -35,7 +35,7 @@ public class Store : MonoBehaviour, IGSSInAppPurchases
         if (sku.Equals(PELDERIXInAppPurchases.instance.SKUS[0].ID))
         {
             CustomAnalytics.logDesignEvent("[INAPP] Remove Ads Successful");
-            ConsoliPELDERIXUtills.removeAds();
+            ConsoliGSSUtills.removeAds();
 
             if (EconomyManager.instance != null)
                 EconomyManager.instance.economyUI.removeAdsButton.gameObject.SetActive(false);
@@ -149,7 +149,7 @@ public class Store : MonoBehaviour, IGSSInAppPurchases
 
     void UnlockEveryThing()
     {
-        ConsoliPELDERIXUtills.removeAds();
+        ConsoliGSSUtills.removeAds();
         if (EconomyManager.instance != null)
             EconomyManager.instance.economyUI.removeAdsButton.gameObject.SetActive(false);
 
@@ -219,7 +219,7 @@ public class Store : MonoBehaviour, IGSSInAppPurchases
         if (EconomyManager.instance != null)
             Constants.SetInAppArrows(Constants.GetInAppArrows() + amount);
         else if (LevelModel.instance != null)
-            LevelModel.instance.ammoCount += amount;
+            LevelModel.instance.currentWeapon.ammo += amount;
     }
 
     public void LoadInAppGroup(int groupID)

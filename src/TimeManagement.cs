@@ -207,7 +207,7 @@ public class TimeManagement : MonoBehaviour
                 Menu.instance.ChapterUnlockEffect("CHAPTER " + (nextChapter + 1).ToString() + " UNLOCKED...");
 
                 Constants.SetChapterReadyToUnlock(Constants.GetNextChapter(), 1);
-                Constants.SetUnlockedChapters(Constants.GetUnlockedLevels() + 1);
+                Constants.SetUnlockedChapters(Constants.GetUnlockedChapters() + 1);
 
                 if (EconomyManager.instance != null)
                 {
