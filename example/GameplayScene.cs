@@ -162,7 +162,7 @@ public static class GameplayScene
         objective.objectiveStarsText = new TextMesh[3];
         for (int i = 0; i < 3; i++)
         {
-            objective.starsObjectLevelComplete[i] = Kit.Image("starsObjectLevelComplete" + i, complete, false).gameObject;
+            objective.starsObjectLevelComplete[i] = Kit.Text("starsObjectLevelComplete" + i, complete, "STAR " + (i + 1), false).gameObject;
             objective.objectiveStarsText[i] = Kit.Add<TextMesh>("objectiveStarsText" + i, complete);
         }
         gsh.CompleteDialogueCashText = Kit.Text("CompleteDialogueCashText", complete);
@@ -295,7 +295,7 @@ public static class GameplayScene
         enabler.enemies = new[] { model.enemies[0].gameObject, model.enemies[1].gameObject };
         enabler.delayAmount = 1f;
         model.enemyEnabler = enabler;
-        Trigger("Destination1", model.transform, new Vector3(100, 1, 0)).AddComponent<Destination>();
+        Trigger("Destination1", model.transform, new Vector3(100, 1, 0)).AddComponent<Destination>().levelColliders = new GameObject[0];
 
         gsh.tutorialGameObject = Kit.Panel("Tutorial", null, false);
         var swipe = gsh.tutorialGameObject.AddComponent<SwipeManager>();
@@ -310,6 +310,9 @@ public static class GameplayScene
         swipe.runButtonObject = gsh.runObject;
         swipe.fireObject = gsh.fireButton;
         swipe.touchInputScreen = gsh.player.CameraControlComponent.GetComponent<SmoothMouseLook>();
+        // The aim object starts hidden, so Breath's Awake has not registered it yet; the tutorial's
+        // fire stage reads Breath.instance from its start, as when the scene woke the aim object.
+        Breath.instance = gsh.currentWeapon.aimObject.GetComponent<Breath>();
 
         var zone = Trigger("AimZone1", model.transform, new Vector3(100, 1, 8)).AddComponent<EventCollisionTrigger>();
         zone.myEvent = new UnityEvent();
@@ -339,7 +342,7 @@ public static class GameplayScene
         designer.enemies = new[] { model.enemies[0].gameObject, model.enemies[1].gameObject };
         designer.droneOne = Drone("Drone4-1", model.transform, new Vector3(395, 8, 20));
         designer.droneSecond = Drone("Drone4-2", model.transform, new Vector3(405, 8, 20));
-        Trigger("Destination4", model.transform, new Vector3(400, 1, 0)).AddComponent<Destination>();
+        Trigger("Destination4", model.transform, new Vector3(400, 1, 0)).AddComponent<Destination>().levelColliders = new GameObject[0];
     }
 
     static GameObject Drone(string name, Transform parent, Vector3 position)
@@ -390,13 +393,20 @@ public static class GameplayScene
         var blast = barrel.AddComponent<EventCollisionTrigger>();
         blast.myEvent = new UnityEvent();
         blast.myEvent.AddListener(() => blast.ApplyForce(500));
-        var walker = Kit.Obj("Walker7", model.transform);
-        walker.transform.position = new Vector3(703, 0, 11);
+        Walker("Walker7-1", model.transform, new Vector3(703, 0, 11));
+        Walker("Walker7-2", model.transform, new Vector3(702, 0, 17));
+    }
+
+    /// <summary>A body walking its path on the ground (the barrel's reach is 5 units).</summary>
+    static void Walker(string name, Transform parent, Vector3 position)
+    {
+        var walker = Kit.Obj(name, parent);
+        walker.transform.position = position;
         walker.AddComponent<Collider>().isTrigger = true;
         walker.AddComponent<Rigidbody>();
         walker.AddComponent<NavMeshAgent>();
         var walk = walker.AddComponent<navMove>();
-        walk.waypoints = new[] { walker.transform.position, walker.transform.position + new Vector3(0, 0, 6) };
+        walk.waypoints = new[] { position, position + new Vector3(2, 0, 0) };
         walk.loop = true;
     }
 
@@ -408,13 +418,13 @@ public static class GameplayScene
         return trigger;
     }
 
-    /// <summary>A flying arrow and the kill-cam camera that follows the last shot.</summary>
+    /// <summary>A flying arrow and the kill-cam camera riding on it, which follows the last shot.</summary>
     static void BuildArrowAndKillCam()
     {
         var arrow = Kit.Obj("Arrow");
         arrow.AddComponent<Collider>();
         arrow.AddComponent<ArrowObject>();
-        var killCam = Kit.Obj("KillCam", null, false);
+        var killCam = Kit.Obj("KillCam", arrow.transform, false);
         killCam.AddComponent<Camera>();
         killCam.AddComponent<SmoothFollow>();
     }

@@ -88,6 +88,8 @@ public class GameplayTests : GameTest
         Assert.Equal(5500, Constants.GetCoins());
         Assert.Equal(2, Constants.GetUnlockedLevels());
         Assert.Contains(lines, l => l.Contains("Ad shown (2)"));
+        Play("key Escape", "wait 1");
+        Assert.False(IsShown("pause_dailoug"));
         Assert.Equal(1, Constants.GetChapterTimerStart());
         Assert.Equal(1, Constants.GetNextChapter());
         Assert.Contains(Play("click rateUSButton"), l => l == "Open rate page");
@@ -123,6 +125,10 @@ public class GameplayTests : GameTest
         Play("click Fire", "wait 0.5", "click Fire", "wait 3");
         Assert.True(IsShown("NoticeDialog") && IsShown("inAppGroupArrows") && !IsShown("inAppGroupCash"));
         Assert.StartsWith("You have 0 arrows left.", TextOf("NoticeDialogText"));
+        PELDERIXInAppPurchases.AnswerPaidForTests = true;
+        try { Play("click BuyInApp 13"); }
+        finally { PELDERIXInAppPurchases.AnswerPaidForTests = false; }
+        Assert.Equal(5, Level.currentWeapon.ammo);
         Play("click CloseNoticeDialog", "wait 1");
         Assert.True(!IsShown("NoticeDialog") && !IsShown("pause_dailoug") && Time.timeScale == 1);
         NoErrors();

@@ -39,7 +39,7 @@ public class MechanicsTests : GameTest
     {
         OpenLevel(1);
         Assert.True(IsShown("joystickUIObject"));
-        Play("key UpArrow 1", "enter Player Destination1");
+        Play("key UpArrow 1", "wait 1", "enter Player Destination1");
         Assert.True(IsShown("swipeObject"));
         Assert.False(IsShown("joystickObject"));
         Play("key Mouse0", "wait 2.1");
@@ -92,6 +92,7 @@ public class MechanicsTests : GameTest
         Play("enter Arrow Drone4-2");
         Assert.Equal("2 / 4", TextOf("TargetsKilled"));
         Assert.True(IsShown("Enemy4-1") && IsShown("Enemy4-2"));
+        Assert.True(Of<Animation>("MainGate").IsPlaying("GateOpen"));
         Play("damage Enemy4-1 100", "damage Enemy4-2 100", "wait 2.1");
         Assert.True(IsShown("level_complete"));
 
@@ -131,8 +132,8 @@ public class MechanicsTests : GameTest
         Assert.True(IsShown("level_complete"));
 
         OpenLevel(7);
-        Play("enter Player Zone7", "click PlayerTriggered", "wait 2.1");
-        Assert.True(IsShown("level_complete"));
+        var lines = Play("enter Player Zone7", "click PlayerTriggered", "wait 2.1");
+        Assert.Contains("Analytics: Level completed Chapter 2:Level:7", lines);
         NoErrors();
     }
 
@@ -213,12 +214,14 @@ public class MechanicsTests : GameTest
     public void DroneCountsOnceAndGateOpensAtTwoLeft()
     {
         OpenLevel(4);
-        Play("enter Player Destination4", "enter Arrow Drone4-1", "enter Arrow Drone4-1", "enter Player Drone4-1");
+        Play("enter Player Destination4", "enter Arrow Drone4-1", "enter Arrow Drone4-1");
         Assert.Equal("1 / 4", TextOf("TargetsKilled"));
         Assert.True(Of<GrenadeObject>("Drone4-1Destruction").enabled);
-        Assert.False(IsShown("Enemy4-1"));
-        Play("damage Enemy4-1 100");
+        Assert.False(IsShown("Enemy4-1") || Of<Animation>("MainGate").IsPlaying("GateOpen"));
+        Play("wait 2.1", "enter Arrow Drone4-2");
         Assert.Equal("2 / 4", TextOf("TargetsKilled"));
+        Assert.True(IsShown("Enemy4-1") && Of<Animation>("MainGate").IsPlaying("GateOpen"));
+        Play("damage Enemy4-1 100");
         Assert.True(IsShown("Enemy4-2"));
         NoErrors();
     }

@@ -64,6 +64,12 @@ namespace UnityEngine
             playing = animation;
             return true;
         }
+
+        /// <summary>Whether the named animation is the one last started.</summary>
+        public bool IsPlaying(string name)
+        {
+            return playing == name;
+        }
     }
 
     public sealed class Animator : Behaviour
