@@ -43,13 +43,7 @@ public static class GameplayScene
         gsh.mainGate = Kit.Obj("MainGate");
         gsh.mainGate.AddComponent<Animation>();
         gsh.gameHints = new[] { "Aim for the head to kill with one arrow", "Hold your breath to steady the aim", "Enemies hear missed arrows" };
-        var billing = Kit.Add<PELDERIXInAppPurchases>("Billing");
-        string[] ids = { "sku_remove_ads", "sku_cash_1", "sku_cash_2", "sku_cash_3", "sku_cash_4", "sku_gold_1", "sku_gold_2",
-            "sku_gold_3", "sku_gold_4", "sku_unlimited_health", "sku_unlimited_arrows", "sku_unlock_all_levels", "sku_unlock_everything",
-            "sku_arrows_5", "sku_arrows_15", "sku_arrows_45", "sku_economy_pack", "sku_plus_pack", "sku_mega_pack" };
-        billing.SKUS = new PELDERIXInAppPurchases.SKU[ids.Length];
-        for (int i = 0; i < ids.Length; i++)
-            billing.SKUS[i] = new PELDERIXInAppPurchases.SKU { ID = ids[i] };
+        Kit.Billing();
     }
 
     /// <summary>MainFPS (woken by the level): the player body, the bow and the camera.</summary>
@@ -193,43 +187,12 @@ public static class GameplayScene
     static void BuildStore(Store store, Objective objective, Transform parent)
     {
         var panel = Kit.Panel("StorePanel", parent).transform;
-        store.allInapps = new Store.InApp[8];
-        int[] rewards = { 10000, 25000, 60000, 150000, 50, 150, 400, 1000 };
-        float[] prices = { 0.99f, 1.99f, 4.99f, 9.99f };
-        for (int i = 0; i < 8; i++)
-            store.allInapps[i] = new Store.InApp { inAppType = i < 4 ? Store.InAppType.Cash : Store.InAppType.Coins, inAppAmount = prices[i % 4], inAppReward = rewards[i] };
-        string[] tabs = { "Cash", "Coins", "Arrows", "Packs", "Offers" };
-        int[][] skus = { new[] { 1, 2, 3, 4 }, new[] { 5, 6, 7, 8 }, new[] { 13, 14, 15 }, new[] { 16, 17, 18 }, new[] { 0, 9, 10, 11, 12 } };
-        var groups = new GameObject[5];
-        var highlighters = new GameObject[5];
-        for (int t = 0; t < 5; t++)
-        {
-            int tab = t;
-            Kit.Button("LoadInAppGroup " + t, panel, () => store.LoadInAppGroup(tab));
-            highlighters[t] = Kit.Image(tabs[t] + "InAppButtonHighlighter", panel, t == 0).gameObject;
-            groups[t] = Kit.Panel("inAppGroup" + tabs[t], panel, t == 0);
-            foreach (int sku in skus[t])
-            {
-                int id = sku;
-                Kit.Button("BuyInApp " + id, groups[t].transform, () => store.BuyInApp(id));
-            }
-        }
-        store.inAppGroupCash = groups[0];
-        store.inAppGroupCoins = groups[1];
-        store.inAppGroupArrows = groups[2];
-        store.inAppGroupPacks = groups[3];
-        store.inAppGroupOffers = groups[4];
-        store.CashInAppButtonHighlighter = highlighters[0];
-        store.CoinsInAppButtonHighlighter = highlighters[1];
-        store.ArrowsInAppButtonHighlighter = highlighters[2];
-        store.PacksInAppButtonHighlighter = highlighters[3];
-        store.OffersInAppButtonHighlighter = highlighters[4];
-        Transform offers = groups[4].transform;
-        objective.removeAdsButton = offers.GetChild(0).gameObject;
-        objective.unlimitedHealthButton = offers.GetChild(1).gameObject;
-        objective.unlimitedArrowsButton = offers.GetChild(2).gameObject;
-        objective.unlockAllLevelsButton = offers.GetChild(3).gameObject;
-        objective.unlockEverythingButton = offers.GetChild(4).gameObject;
+        var buttons = Kit.StoreTabs(store, panel);
+        objective.removeAdsButton = buttons[0];
+        objective.unlimitedHealthButton = buttons[9];
+        objective.unlimitedArrowsButton = buttons[10];
+        objective.unlockAllLevelsButton = buttons[11];
+        objective.unlockEverythingButton = buttons[12];
     }
 
     /// <summary>The 12 level objects, in the order of the level cards.</summary>

@@ -12,7 +12,7 @@ public static class MenuScene
     {
         var sound = Kit.Add<SoundManager>("SoundManager");
         var time = Kit.Add<TimeManagement>("TimeManagement");
-        var billing = Kit.Add<PELDERIXInAppPurchases>("Billing");
+        Kit.Billing();
         var economy = Kit.Add<EconomyManager>("EconomyManager");
         var menu = Kit.Add<Menu>("Menu");
         var bonus = Kit.Add<DailyBonus>("DailyBonus");
@@ -38,13 +38,6 @@ public static class MenuScene
 
         time.PowerRefillTime = 2;
         time.chapterUnlockTime = 30;
-
-        string[] skus = { "sku_remove_ads", "sku_cash_1", "sku_cash_2", "sku_cash_3", "sku_cash_4", "sku_gold_1", "sku_gold_2",
-            "sku_gold_3", "sku_gold_4", "sku_unlimited_health", "sku_unlimited_arrows", "sku_unlock_all_levels", "sku_unlock_everything",
-            "sku_arrows_5", "sku_arrows_15", "sku_arrows_45", "sku_economy_pack", "sku_plus_pack", "sku_mega_pack" };
-        billing.SKUS = new PELDERIXInAppPurchases.SKU[skus.Length];
-        for (int i = 0; i < skus.Length; i++)
-            billing.SKUS[i] = new PELDERIXInAppPurchases.SKU { ID = skus[i] };
 
         var ui = new EconomyManager.EconomyUI();
         economy.economyUI = ui;
@@ -287,43 +280,7 @@ public static class MenuScene
         Kit.Button("ObjectEnabler StoreUI", top, () => menu.ObjectEnabler(panel.gameObject));
         Closer(menu, panel);
 
-        // The 8 in-app rewards: SKUs 1-4 give cash, 5-8 gold.
-        int[] rewards = { 10000, 25000, 60000, 150000, 50, 150, 400, 1000 };
-        float[] prices = { 0.99f, 1.99f, 4.99f, 9.99f };
-        store.allInapps = new Store.InApp[8];
-        for (int i = 0; i < 8; i++)
-            store.allInapps[i] = new Store.InApp { inAppType = i < 4 ? Store.InAppType.Cash : Store.InAppType.Coins, inAppAmount = prices[i % 4], inAppReward = rewards[i] };
-
-        string[] groups = { "inAppGroupCash", "inAppGroupCoins", "inAppGroupArrows", "inAppGroupPacks", "inAppGroupOffers" };
-        string[] highlighters = { "CashInAppButtonHighlighter", "CoinsInAppButtonHighlighter", "ArrowsInAppButtonHighlighter", "PacksInAppButtonHighlighter", "OffersInAppButtonHighlighter" };
-        var groupObjects = new GameObject[5];
-        var highlighterObjects = new GameObject[5];
-        for (int i = 0; i < 5; i++)
-        {
-            int id = i;
-            var tab = Kit.Button("LoadInAppGroup " + i, panel, () => store.LoadInAppGroup(id));
-            highlighterObjects[i] = Kit.Image(highlighters[i], tab.transform, i == 0).gameObject;
-            groupObjects[i] = P(groups[i], panel, i == 0).gameObject;
-        }
-        store.inAppGroupCash = groupObjects[0];
-        store.inAppGroupCoins = groupObjects[1];
-        store.inAppGroupArrows = groupObjects[2];
-        store.inAppGroupPacks = groupObjects[3];
-        store.inAppGroupOffers = groupObjects[4];
-        store.CashInAppButtonHighlighter = highlighterObjects[0];
-        store.CoinsInAppButtonHighlighter = highlighterObjects[1];
-        store.ArrowsInAppButtonHighlighter = highlighterObjects[2];
-        store.PacksInAppButtonHighlighter = highlighterObjects[3];
-        store.OffersInAppButtonHighlighter = highlighterObjects[4];
-
-        // SKU index to its tab: offers (no ads, health, arrows, levels, everything), cash, gold, arrows, packs.
-        int[] groupOf = { 4, 0, 0, 0, 0, 1, 1, 1, 1, 4, 4, 4, 4, 2, 2, 2, 3, 3, 3 };
-        var buttons = new GameObject[19];
-        for (int i = 0; i < 19; i++)
-        {
-            int id = i;
-            buttons[i] = Kit.Button("BuyInApp " + i, groupObjects[groupOf[i]].transform, () => store.BuyInApp(id)).gameObject;
-        }
+        var buttons = Kit.StoreTabs(store, panel);
         ui.removeAdsButton = buttons[0];
         ui.unlimitedHealthButton = buttons[9];
         ui.unlimitedArrowsButton = buttons[10];

@@ -23,12 +23,9 @@ public class ConsoliAds
     /// <summary>Raised when a rewarded video has been watched to the end.</summary>
     public static event Action onRewardedVideoAdShownEvent;
 
-    /// <summary>The placement of the last rewarded-video request; -1 before any.</summary>
-    public int rewardedPlacement = -1;
-
+    /// <summary>With no ad network there is nothing to load.</summary>
     public void LoadRewarded(int placement)
     {
-        rewardedPlacement = placement;
     }
 
     public string MoreFunURL()
@@ -45,10 +42,7 @@ public class ConsoliAds
 
 public static class ConsoliGSSUtills
 {
-    public const string AdsRemovedKey = "ADS_REMOVED";
-
-    /// <summary>Rewarded videos watched since the program started.</summary>
-    public static int rewardedVideosWatched;
+    const string AdsRemovedKey = "ADS_REMOVED";
 
     public static bool areAdsRemoved()
     {
@@ -70,7 +64,6 @@ public static class ConsoliGSSUtills
     /// <summary>Rewarded videos are asked for by the player, so they show even with ads removed.</summary>
     public static void showRewardedVideo()
     {
-        rewardedVideosWatched++;
         Debug.Log("Rewarded video watched");
         ConsoliAds.RaiseRewardedVideoAdShown();
     }

@@ -14,11 +14,10 @@ public class FPSPlayer : MonoBehaviour
     public bool paused;
     public GameObject CameraControlComponent;
 
-    /// <summary>Adds `amount` hit points, up to the maximum; with isHitPointMax the maximum is
-    /// raised by `amount` first.</summary>
-    public void HealPlayer(float amount, bool isHitPointMax = false)
+    /// <summary>Adds `amount` hit points, up to the maximum (the game passes isHitPointMax false,
+    /// which leaves the maximum as it is).</summary>
+    public void HealPlayer(float amount, bool isHitPointMax)
     {
-        if (isHitPointMax) maximumHitPoints += amount;
         hitPoints = Mathf.Min(hitPoints + amount, maximumHitPoints);
     }
 }
@@ -41,13 +40,9 @@ public class WeaponBehavior : MonoBehaviour
 
     bool drawn;
 
-    public bool IsDrawn { get { return drawn; } }
-
     void Start()
     {
         ammo = maxAmmo;
-        if (inputControl == null) inputControl = FindObjectOfType<InputControl>();
-        if (aimObject == null && Breath.instance != null) aimObject = Breath.instance.gameObject;
     }
 
     void Update()
@@ -98,11 +93,11 @@ public class AI : MonoBehaviour
 /// the kill.</summary>
 public class CharacterDamage : MonoBehaviour
 {
-    public float hitPoints = 100f;
+    float hitPoints = 100f;
     public bool dead;
 
     public void ApplyDamage(float damage, Vector3 attackDir, Vector3 attackerPos, Transform attacker,
-                            bool isPlayer, bool isExplosion, Rigidbody hitBody = null, float bodyForce = 0f)
+                            bool isPlayer, bool isExplosion, Rigidbody hitBody, float bodyForce)
     {
         if (dead) return;
         hitPoints -= damage;

@@ -1,24 +1,19 @@
-// Stand-in for the engine's standard asset utility scripts: an object that moves and turns by
-// itself, and a camera that follows a target from behind and above.
+// Stand-in for the engine's standard asset utility scripts: an object that turns by itself,
+// and a camera that follows a target from behind and above.
 using System;
 using UnityEngine;
 
 namespace UnityStandardAssets.Utility
 {
-    /// <summary>Each frame while enabled, moves by moveUnitsPerSecond and turns by
-    /// rotateDegreesPerSecond, both in the object's own axes, scaled by frame time (real time
-    /// with ignoreTimescale).</summary>
+    /// <summary>Each frame while enabled, turns by rotateDegreesPerSecond in the object's own
+    /// axes, scaled by frame time.</summary>
     public class AutoMoveAndRotate : MonoBehaviour
     {
-        public Vector3 moveUnitsPerSecond;
         public Vector3 rotateDegreesPerSecond;
-        public bool ignoreTimescale;
 
         void Update()
         {
-            float deltaTime = ignoreTimescale ? Time.unscaledDeltaTime : Time.deltaTime;
-            transform.Translate(moveUnitsPerSecond * deltaTime);
-            transform.Rotate(rotateDegreesPerSecond * deltaTime);
+            transform.Rotate(rotateDegreesPerSecond * Time.deltaTime);
         }
     }
 
@@ -27,8 +22,8 @@ namespace UnityStandardAssets.Utility
     public class SmoothFollow : MonoBehaviour
     {
         public Transform target;
-        public float distance = 10f;
-        public float height = 5f;
+        float distance = 10f;
+        float height = 5f;
 
         void LateUpdate()
         {

@@ -8,9 +8,9 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-    public enum Ease { Linear, InQuad, OutQuad, InOutQuad }
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum RotateMode { LocalAxisAdd }
+    public enum Ease { Linear }
+    public enum LoopType { Restart, Yoyo }
 
     /// <summary>
     /// A tween over `duration` seconds of scaled time, repeated `loops` times (-1 = forever).
@@ -20,20 +20,17 @@ namespace DG.Tweening
     {
         internal Transform target;
         internal float duration;
-        internal Ease ease = Ease.OutQuad;
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
         internal bool playing = true, killed;
         int completedLoops;
         float elapsed; // time inside the current loop
 
-        public bool IsActive() { return !killed; }
         public bool IsPlaying() { return playing && !killed; }
-        public bool IsComplete() { return loops >= 0 && completedLoops >= loops - 1 && elapsed >= duration; }
+        bool IsComplete() { return loops >= 0 && completedLoops >= loops - 1 && elapsed >= duration; }
 
-        public float Duration(bool includeLoops = true)
+        public float Duration()
         {
-            if (!includeLoops) return duration;
             return loops < 0 ? float.PositiveInfinity : duration * loops;
         }
 
@@ -46,15 +43,13 @@ namespace DG.Tweening
         public void Play() { if (!killed && !IsComplete()) playing = true; }
         public void Pause() { playing = false; }
 
-        public void Kill(bool complete = false)
+        public void Kill()
         {
-            if (killed) return;
-            if (complete && loops >= 0) Goto(Duration());
             killed = true;
             playing = false;
         }
 
-        public void Goto(float to, bool andPlay = false)
+        void Goto(float to)
         {
             if (killed) return;
             if (to < 0) to = 0;
@@ -70,7 +65,6 @@ namespace DG.Tweening
             }
             Render();
             if (IsComplete()) playing = false;
-            else if (andPlay) playing = true;
         }
 
         internal void Advance(float deltaTime)
@@ -94,23 +88,11 @@ namespace DG.Tweening
         {
             float t = duration > 0 ? elapsed / duration : 1f;
             if (loopType == LoopType.Yoyo && completedLoops % 2 == 1) t = 1f - t;
-            Apply(Evaluate(ease, t), loopType == LoopType.Incremental ? completedLoops : 0);
+            Apply(t);
         }
 
-        static float Evaluate(Ease ease, float t)
-        {
-            switch (ease)
-            {
-                case Ease.InQuad: return t * t;
-                case Ease.OutQuad: return t * (2f - t);
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                default: return t;
-            }
-        }
-
-        /// <summary>Puts the target where the tween is: value 0..1 along one loop, plus whole
-        /// loops already added (incremental loops only).</summary>
-        protected abstract void Apply(float value, int addedLoops);
+        /// <summary>Puts the target where the tween is: value 0..1 along one loop (linear ease).</summary>
+        protected abstract void Apply(float value);
 
         /// <summary>The rotation that looks along a direction (yaw about Y, then pitch).</summary>
         internal static Quaternion LookAlong(Vector3 d)
@@ -125,67 +107,39 @@ namespace DG.Tweening
 
     sealed class RotateTweener : Tweener
     {
-        Quaternion startLocal, startWorld;
-        Vector3 startEuler, end;
-        RotateMode mode;
+        Quaternion startLocal;
+        Vector3 end;
 
-        internal RotateTweener(Transform target, Vector3 end, RotateMode mode)
+        internal RotateTweener(Transform target, Vector3 end)
         {
             this.target = target;
             this.end = end;
-            this.mode = mode;
             startLocal = target.localRotation;
-            startWorld = target.rotation;
-            startEuler = target.eulerAngles;
         }
 
-        protected override void Apply(float v, int addedLoops)
+        protected override void Apply(float v)
         {
-            float amount = v + addedLoops;
-            switch (mode)
-            {
-                case RotateMode.LocalAxisAdd:
-                    target.localRotation = startLocal * Quaternion.Euler(end * amount);
-                    break;
-                case RotateMode.WorldAxisAdd:
-                    target.rotation = Quaternion.Euler(end * amount) * startWorld;
-                    break;
-                default:
-                    Vector3 delta = end - startEuler;
-                    if (mode == RotateMode.Fast)
-                        delta = new Vector3(Shortest(delta.x), Shortest(delta.y), Shortest(delta.z));
-                    target.eulerAngles = startEuler + delta * amount;
-                    break;
-            }
-        }
-
-        static float Shortest(float degrees)
-        {
-            degrees %= 360f;
-            if (degrees > 180f) degrees -= 360f;
-            if (degrees < -180f) degrees += 360f;
-            return degrees;
+            target.localRotation = startLocal * Quaternion.Euler(end * v);
         }
     }
 
-    /// <summary>Moves along straight segments between world points at an even pace.</summary>
+    /// <summary>Moves along straight segments between world points at an even pace, facing
+    /// along the path.</summary>
     sealed class PathTweener : Tweener
     {
         readonly Vector3[] points;
         readonly float[] distances; // distance from the first point to each point
-        readonly bool lookAlongPath;
 
-        internal PathTweener(Transform target, Vector3[] path, bool lookAlongPath)
+        internal PathTweener(Transform target, Vector3[] path)
         {
             this.target = target;
-            this.lookAlongPath = lookAlongPath;
             points = (Vector3[])path.Clone();
             distances = new float[points.Length];
             for (int i = 1; i < points.Length; i++)
                 distances[i] = distances[i - 1] + (points[i] - points[i - 1]).magnitude;
         }
 
-        protected override void Apply(float v, int addedLoops)
+        protected override void Apply(float v)
         {
             if (points.Length == 0) return;
             float at = v * distances[points.Length - 1];
@@ -196,7 +150,7 @@ namespace DG.Tweening
             float length = distances[i + 1] - distances[i];
             float f = length > 0 ? Mathf.Clamp01((at - distances[i]) / length) : 1f;
             target.position = a + (b - a) * f;
-            if (lookAlongPath && length > 0) target.rotation = LookAlong(b - a);
+            if (length > 0) target.rotation = LookAlong(b - a);
         }
     }
 
@@ -240,18 +194,18 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        /// <summary>Rotates to `endValue` (Fast modes) or by `endValue` degrees about the local or
-        /// world axes (AxisAdd modes) over `duration` seconds.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        /// <summary>Rotates by `endValue` degrees about the local axes (LocalAxisAdd, the only
+        /// mode) over `duration` seconds.</summary>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
-            return Start(new RotateTweener(target, endValue, mode), duration);
+            return Start(new RotateTweener(target, endValue), duration);
         }
 
         /// <summary>Moves through the world points of `path` over `duration` seconds, turning to
-        /// face along the path if `lookAlongPath`.</summary>
-        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, bool lookAlongPath = false)
+        /// face along the path.</summary>
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration)
         {
-            return Start(new PathTweener(target, path, lookAlongPath), duration);
+            return Start(new PathTweener(target, path), duration);
         }
 
         static Tweener Start(Tweener tween, float duration)
@@ -264,16 +218,16 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
+        /// <summary>Linear, the only ease, is how every tween moves.</summary>
         public static T SetEase<T>(this T tween, Ease ease) where T : Tween
         {
-            tween.ease = ease;
             return tween;
         }
 
-        /// <summary>-1 loops forever; 0 counts as 1.</summary>
+        /// <summary>-1 loops forever.</summary>
         public static T SetLoops<T>(this T tween, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {
-            tween.loops = loops == 0 ? 1 : loops;
+            tween.loops = loops;
             tween.loopType = loopType;
             return tween;
         }

@@ -8,19 +8,18 @@ namespace SWS
 {
     /// <summary>
     /// Moves the object along `waypoints` (world positions, set by the scene) at `speed` units
-    /// per second. StartMove places it on the first point and makes `tween`, a path tween whose
-    /// Duration() is the path length divided by speed. With onStart it starts by itself.
+    /// per second, facing along the path. StartMove places it on the first point and makes
+    /// `tween`, a path tween whose Duration() is the path length divided by speed. With onStart it
+    /// starts by itself; with pingPong it goes back and forth for ever.
     /// </summary>
     public class splineMove : MonoBehaviour
     {
-        public enum LoopType { none, loop, pingPong }
+        public enum LoopType { none, pingPong }
 
         public Vector3[] waypoints;
         public float speed = 5f;
         public bool onStart;
         public LoopType loopType = LoopType.none;
-        /// <summary>Turns the object to face along the path as it moves.</summary>
-        public bool orientToPath = true;
 
         [HideInInspector]
         public Tweener tween;
@@ -45,9 +44,8 @@ namespace SWS
                 length += (waypoints[i] - waypoints[i - 1]).magnitude;
 
             transform.position = waypoints[0];
-            tween = transform.DOPath(waypoints, speed > 0f ? length / speed : 0f, orientToPath).SetEase(Ease.Linear);
-            if (loopType == LoopType.loop) tween.SetLoops(-1, DG.Tweening.LoopType.Restart);
-            else if (loopType == LoopType.pingPong) tween.SetLoops(-1, DG.Tweening.LoopType.Yoyo);
+            tween = transform.DOPath(waypoints, speed > 0f ? length / speed : 0f).SetEase(Ease.Linear);
+            if (loopType == LoopType.pingPong) tween.SetLoops(-1, DG.Tweening.LoopType.Yoyo);
         }
 
         /// <summary>Pauses the movement for `seconds`, or until Resume when 0.</summary>
@@ -82,13 +80,12 @@ namespace SWS
 
     /// <summary>
     /// Walks the object through `waypoints` (world positions, set by the scene) at `speed` units
-    /// per second, once or in a loop, from Start when onStart; Stop halts it for good.
+    /// per second, once or in a loop, from Start; Stop halts it for good.
     /// </summary>
     public class navMove : MonoBehaviour
     {
         public Vector3[] waypoints;
-        public float speed = 3f;
-        public bool onStart = true;
+        float speed = 3f;
         public bool loop;
 
         int next;
@@ -98,12 +95,6 @@ namespace SWS
 
         void Start()
         {
-            if (onStart) StartMove();
-        }
-
-        public void StartMove()
-        {
-            next = 0;
             moving = waypoints != null && waypoints.Length > 0;
         }
 

@@ -93,7 +93,7 @@ namespace UnityEngine
         public float farClipPlane = 1000f;
     }
 
-    public enum LightShadows { None, Hard, Soft }
+    public enum LightShadows { None, Soft }
 
     public sealed class Light : Behaviour
     {
@@ -134,7 +134,7 @@ namespace UnityEngine
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
+        float mass = 1f;
         public bool isKinematic, useGravity = true;
 
         /// <summary>A push away from the explosion (its centre taken upwardsModifier lower for the
@@ -153,16 +153,12 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
     }
 
-    /// <summary>What a collision message tells about the other object.</summary>
+    /// <summary>A collision message's argument; the game reads nothing from it.</summary>
     public sealed class Collision
     {
-        public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
-        public Transform transform { get; internal set; }
     }
 
     public static class Physics
@@ -171,7 +167,7 @@ namespace UnityEngine
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
             return Object.FindObjectsOfType<Collider>()
-                .Where(c => c.enabled && Vector3.Distance(c.transform.position, position) <= radius).ToArray();
+                .Where(c => Vector3.Distance(c.transform.position, position) <= radius).ToArray();
         }
     }
 }

@@ -143,14 +143,10 @@ namespace UnityEngine
             if (!more)
             {
                 coroutine.done = true;
-                Coroutine waiter = coroutine.waiter;
-                if (waiter != null && !waiter.done && waiter.waitFor == coroutine && frames >= waiter.resumeFrame)
-                    Step(waiter);
                 return;
             }
             coroutine.resumeFrame = frames + 1;
             coroutine.until = -1;
-            coroutine.waitFor = null;
             switch (coroutine.routine.Current)
             {
                 case WaitForSeconds wait:
@@ -161,23 +157,13 @@ namespace UnityEngine
                     coroutine.realTime = true;
                     coroutine.until = Time.realTime + wait.seconds;
                     break;
-                case Coroutine other:
-                    coroutine.waitFor = other;
-                    break;
-                case IEnumerator nested:
-                    coroutine.waitFor = StartCoroutine(coroutine.owner, nested);
-                    break;
             }
-            if (coroutine.waitFor != null)
-                coroutine.waitFor.waiter = coroutine;
         }
 
         static bool Ready(Coroutine coroutine)
         {
             if (frames < coroutine.resumeFrame)
                 return false;
-            if (coroutine.waitFor != null)
-                return coroutine.waitFor.done;
             if (coroutine.until >= 0)
                 return (coroutine.realTime ? Time.realTime : Time.scaledTime) >= coroutine.until - 1e-5;
             return true;

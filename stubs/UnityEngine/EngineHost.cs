@@ -47,7 +47,7 @@ namespace UnityEngine
 
         /// <summary>Holds the key for the seconds (at least one frame), running those frames; it
         /// reads as pressed in the first.</summary>
-        public static void PressKey(KeyCode key, float seconds = 0f)
+        public static void PressKey(KeyCode key, float seconds)
         {
             Input.Press(key);
             try
@@ -77,13 +77,8 @@ namespace UnityEngine
         /// <summary>a and b collide: each hears about the other.</summary>
         public static void Collide(GameObject a, GameObject b)
         {
-            Engine.SendTo(b, "OnCollisionEnter", About(a));
-            Engine.SendTo(a, "OnCollisionEnter", About(b));
-        }
-
-        static Collision About(GameObject other)
-        {
-            return new Collision { gameObject = other, collider = other.GetComponent<Collider>(), transform = other.transform };
+            Engine.SendTo(b, "OnCollisionEnter", new Collision());
+            Engine.SendTo(a, "OnCollisionEnter", new Collision());
         }
 
         /// <summary>The application goes to the background (saving PlayerPrefs) or comes back.</summary>
@@ -118,11 +113,6 @@ namespace UnityEngine
         public static List<string> GuiLines
         {
             get { return Engine.gui; }
-        }
-
-        public static int Frames
-        {
-            get { return Engine.frames; }
         }
     }
 }

@@ -189,21 +189,21 @@ namespace UnityEngine
         }
 
         /// <summary>This object's and its descendants' components of type T, depth first; only
-        /// active objects unless includeInactive.</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        /// active objects.</summary>
+        public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
-            Collect(this, includeInactive, found);
+            Collect(this, found);
             return found.ToArray();
         }
 
-        static void Collect<T>(GameObject gameObject, bool includeInactive, List<T> found)
+        static void Collect<T>(GameObject gameObject, List<T> found)
         {
-            if (!includeInactive && !gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy)
                 return;
             found.AddRange(gameObject.components.OfType<T>());
             foreach (Transform child in gameObject.transform.children)
-                Collect(child.gameObject, includeInactive, found);
+                Collect(child.gameObject, found);
         }
     }
 
@@ -227,9 +227,9 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
+            return gameObject.GetComponentsInChildren<T>();
         }
     }
 
@@ -259,12 +259,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                routine.done = true;
         }
 
         /// <summary>Stops the coroutine running this very enumerator, if any.</summary>
@@ -313,11 +307,6 @@ namespace UnityEngine
             Engine.Refresh(gameObject, true);
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         public Transform GetChild(int index)
         {
             if (index < 0 || index >= children.Count)
@@ -342,7 +331,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 localEulerAngles
@@ -354,12 +342,6 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-        }
-
-        /// <summary>Moves along the object's own axes.</summary>
-        public void Translate(Vector3 translation)
-        {
-            position += rotation * translation;
         }
 
         /// <summary>Turns about the object's own axes.</summary>

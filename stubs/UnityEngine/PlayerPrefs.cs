@@ -32,8 +32,6 @@ namespace UnityEngine
                         string key = Unescape(parts[1]), value = Unescape(parts[2]);
                         if (parts[0] == "int")
                             values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-                        else if (parts[0] == "float")
-                            values[key] = float.Parse(value, CultureInfo.InvariantCulture);
                         else
                             values[key] = value;
                     }
@@ -71,15 +69,10 @@ namespace UnityEngine
             Values.Remove(key);
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-        }
-
         /// <summary>Writes every value to the file.</summary>
         public static void Save()
         {
-            var lines = Values.Select(pair => (pair.Value is int ? "int" : pair.Value is float ? "float" : "string") + "\t"
+            var lines = Values.Select(pair => (pair.Value is int ? "int" : "string") + "\t"
                 + Escape(pair.Key) + "\t" + Escape(Convert.ToString(pair.Value, CultureInfo.InvariantCulture)));
             File.WriteAllLines(Path.Combine(Application.persistentDataPath, FileName), lines);
         }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float unscaledDeltaTime { get; private set; } = FrameSeconds;
         public static float deltaTime { get; private set; } = FrameSeconds;
 
         /// <summary>Scaled seconds since the start.</summary>
@@ -22,14 +21,8 @@ namespace UnityEngine
             get { return (float)scaledTime; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)realTime; }
-        }
-
         internal static void Advance()
         {
-            unscaledDeltaTime = FrameSeconds;
             deltaTime = FrameSeconds * timeScale;
             scaledTime += deltaTime;
             realTime += 1.0 / 60.0;
@@ -39,24 +32,19 @@ namespace UnityEngine
         {
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
-            unscaledDeltaTime = deltaTime = FrameSeconds;
+            deltaTime = FrameSeconds;
             scaledTime = realTime = 0;
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
     /// <summary>A running coroutine; what it waits for is noted at each yield.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
         internal bool done, realTime;
         internal int resumeFrame;
         internal double until;
-        internal Coroutine waitFor, waiter;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -66,7 +54,7 @@ namespace UnityEngine
     }
 
     /// <summary>Waits seconds of scaled time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -89,10 +77,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
         Escape = 27,
-        Space = 32,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,
@@ -100,7 +85,7 @@ namespace UnityEngine
         Mouse0 = 323,
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Moved, Stationary }
 
     public struct Touch
     {
