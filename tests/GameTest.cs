@@ -36,6 +36,15 @@ public abstract class GameTest : IDisposable
         EngineHost.RunSeconds(seconds);
     }
 
+    /// <summary>Starts the game unless it runs, then opens the gameplay on that level and lets time pass.</summary>
+    protected void OpenLevel(int level, float seconds = 4f)
+    {
+        if (EngineHost.Lines.Count == 0)
+            StartGame();
+        Constants.SetCurrentLevelSelected(level);
+        Play("load 2", "wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    }
+
     /// <summary>Runs the player's commands and returns the lines they printed.</summary>
     protected string[] Play(params string[] commands)
     {

@@ -6,14 +6,6 @@ using Xunit;
 /// <summary>Gameplay jobs 12 to 19 played from the menu, then the rules they rest on.</summary>
 public class GameplayTests : GameTest
 {
-    /// <summary>From the menu, opens gameplay on `level` and waits for the objective dialog.</summary>
-    void OpenLevel(int level)
-    {
-        StartGame();
-        Constants.SetCurrentLevelSelected(level);
-        Play("load 2", "wait 4");
-    }
-
     /// <summary>Level 0 started and both its enemies shot.</summary>
     string[] WinLevel0()
     {

@@ -12,16 +12,10 @@ using Xunit;
 /// </summary>
 public class MechanicsTests : GameTest
 {
-    bool started;
-
     /// <summary>Opens the gameplay on that level and, unless it is the tutorial, starts play.</summary>
-    void OpenLevel(int index)
+    void StartLevel(int index)
     {
-        if (!started)
-            StartGame();
-        started = true;
-        Constants.SetCurrentLevelSelected(index);
-        Play("load 2", "wait 2.5");
+        OpenLevel(index, 2.5f);
         if (index != 1)
             Play("click Ok_dailoug_pressed", "wait 1");
     }
@@ -37,7 +31,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void TutorialLeadsFromMovingToAForcedShot()
     {
-        OpenLevel(1);
+        StartLevel(1);
         Assert.True(IsShown("joystickUIObject"));
         Play("key UpArrow 1", "wait 1", "enter Player Destination1");
         Assert.True(IsShown("swipeObject"));
@@ -74,7 +68,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void DronesOpenTheGateAndTheFirstKillSetsTheHunt()
     {
-        OpenLevel(4);
+        StartLevel(4);
         Assert.False(IsShown("Drone4-1"));
         Play("enter Player Destination4", "wait 1");
         Assert.True(IsShown("Drone4-1") && IsShown("Drone4-2") && IsShown("Fire"));
@@ -96,7 +90,7 @@ public class MechanicsTests : GameTest
         Play("damage Enemy4-1 100", "damage Enemy4-2 100", "wait 2.1");
         Assert.True(IsShown("level_complete"));
 
-        OpenLevel(5);
+        StartLevel(5);
         Assert.False(Of<AI>("Enemy5-3").huntPlayer);
         Play("damage Enemy5-1 100");
         Assert.True(Of<AI>("Enemy5-2").huntPlayer && Of<AI>("Enemy5-3").huntPlayer);
@@ -107,7 +101,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void TrapsAndTriggersWork()
     {
-        OpenLevel(7);
+        StartLevel(7);
         Play("enter Arrow Net7", "wait 0.1");
         Assert.True(IsShown("NetObject7"));
         Assert.False(IsShown("Net7"));
@@ -131,7 +125,7 @@ public class MechanicsTests : GameTest
         Play("wait 2.1");
         Assert.True(IsShown("level_complete"));
 
-        OpenLevel(7);
+        StartLevel(7);
         var lines = Play("enter Player Zone7", "click PlayerTriggered", "wait 2.1");
         Assert.Contains("Analytics: Level completed Chapter 2:Level:7", lines);
         NoErrors();
@@ -141,7 +135,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void KillCamFollowsTheArrowAndKills()
     {
-        OpenLevel(0);
+        StartLevel(0);
         Play("call Level0 LevelModel.HandleLastArrow KillCam Enemy0-1", "wait 1");
         var cam = Commands.Find("KillCam");
         Assert.True(cam.activeInHierarchy);
@@ -161,7 +155,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void TutorialStagesComeInOrder()
     {
-        OpenLevel(1);
+        StartLevel(1);
         Play("key Mouse0", "key UpArrow 1", "enter Enemy1-1 Destination1", "wait 2");
         Assert.True(IsShown("joystickObject") && IsShown("Destination1"));
         Assert.False(IsShown("swipeObject") || IsShown("aimingUIObject"));
@@ -180,7 +174,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void EmptyBreathBarForcesTheShot()
     {
-        OpenLevel(0);
+        StartLevel(0);
         Play("click Fire", "wait 3.5");
         Assert.True(IsShown("Aim"));
         Assert.Equal(5, Ammo);
@@ -195,7 +189,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void AmmoCheckOpensTheNoticeAtTheLastArrow()
     {
-        OpenLevel(0);
+        StartLevel(0);
         for (int i = 0; i < 4; i++)
             Play("click Fire", "click Fire");
         Play("wait 2.5");
@@ -213,7 +207,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void DroneCountsOnceAndGateOpensAtTwoLeft()
     {
-        OpenLevel(4);
+        StartLevel(4);
         Play("enter Player Destination4", "enter Arrow Drone4-1", "enter Arrow Drone4-1");
         Assert.Equal("1 / 4", TextOf("TargetsKilled"));
         Assert.True(Of<GrenadeObject>("Drone4-1Destruction").enabled);
@@ -229,7 +223,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void ApplyForceReachesOnlyBodiesWithinItsRadius()
     {
-        OpenLevel(7);
+        StartLevel(7);
         Play("enter Arrow Zone7", "enter Player Net7");
         Assert.False(IsShown("PlayerTriggered"));
         Assert.True(IsShown("Net7"));
@@ -245,7 +239,7 @@ public class MechanicsTests : GameTest
     [Fact]
     public void KillCamPutsTimeBackToNormal()
     {
-        OpenLevel(0);
+        StartLevel(0);
         Play("damage Enemy0-2 100", "call Level0 LevelModel.HandleLastArrow KillCam Enemy0-1", "wait 1");
         Assert.Equal(0.4f, Time.timeScale);
         Assert.Equal(0.008f, Time.fixedDeltaTime, 4);
