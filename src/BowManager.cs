@@ -16,10 +16,14 @@ public class BowManager : MonoBehaviour
     [HideInInspector]
     public float crosshairTime;
 	
+	void Awake()
+	{
+        UpgradeVariables();
+	}
+
 	void OnEnable()
 	{
         instance = this;
-        UpgradeVariables();
 		// Used as an index into bows, so it has to be below bows.Length.
 		currentBow = Constants.GetCurrentWeapon ();
         GiveSelectedBow();
@@ -45,8 +49,7 @@ public class BowManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Changes the serialized values in place, so each OnEnable applies the upgrades again on top
-    /// of earlier results.
+    /// Changes the serialized values in place, so it runs once, from Awake.
     /// </summary>
     void UpgradeVariables()
     {

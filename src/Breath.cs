@@ -21,6 +21,7 @@ public class Breath : MonoBehaviour
     public static Breath instance;
 
     bool should;
+    IEnumerator filler;
 	void Awake () 
     {       
         instance = this;
@@ -34,7 +35,8 @@ public class Breath : MonoBehaviour
         breathObject.SetActive(false);
         breathFiller.fillAmount = 1;
         StartCoroutine(BreathingManagement());
-        StartCoroutine(FillerManager());
+        filler = FillerManager();
+        StartCoroutine(filler);
 
     }
 
@@ -82,7 +84,7 @@ public class Breath : MonoBehaviour
         pinLeft.GetComponent<Image>().color = Color.red;
         
         // Each pin turns 120 degrees over crosshairTime seconds.
-        while (pinLeft.rotation.eulerAngles.z > -120)
+        while (rotVector.z > -120)
         {
             rotVector -= (new Vector3(0, 0, 120) * Time.deltaTime / BowManager.instance.crosshairTime) ;
             pinLeft.transform.rotation = Quaternion.Euler(rotVector);
@@ -130,7 +132,7 @@ public class Breath : MonoBehaviour
 	/// </summary>
 	void OnDisable()
 	{
-        StopCoroutine(FillerManager());
+        StopCoroutine(filler);
         FillerObject.SetActive(false);
         breathObject.SetActive(false);
         pinLeft.transform.rotation = Quaternion.Euler(Vector3.zero);

@@ -36,9 +36,10 @@ public class EnemyEnabler : MonoBehaviour
 
     IEnumerator AddDelay()
     {
+        // Counted before the wait, so a second call within the delay sees this enemy as taken.
+        int next = ++currentEnemy;
         yield return new WaitForSecondsRealtime(delayAmount);
 
-        currentEnemy++;
-        enemies[currentEnemy].SetActive(true);
+        enemies[next].SetActive(true);
     }
 }

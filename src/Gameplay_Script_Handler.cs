@@ -333,12 +333,15 @@ public class Gameplay_Script_Handler : MonoBehaviour
 
 		LevelModel.instance.player.GetComponent<FPSPlayer>().enabled = false;
 
-		// timeScale drops only after half a second, then the pause ad is shown.
-		StartCoroutine(delayedTimeScaler_Pause());
+		// timeScale drops only after half a second, then the pause ad is shown; ResumeGP stops it.
+		pauseTimeScaler = delayedTimeScaler_Pause();
+		StartCoroutine(pauseTimeScaler);
 
 		LevelModel.instance.player.paused = true;
 		pause_dailoug.SetActive(true);
 	}
+
+	IEnumerator pauseTimeScaler;
 
 	IEnumerator delayedTimeScaler_Pause()
 	{
@@ -355,6 +358,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
 			SoundManager.instance.buttonClickSound();
 			SoundManager.instance.gp_Sound_Resume();
 		}
+		if (pauseTimeScaler != null)
+			StopCoroutine(pauseTimeScaler);
 		Time.timeScale = 1;
 
 		AI[] enemies = LevelModel.instance.Enemies.GetComponentsInChildren<AI>();

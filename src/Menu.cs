@@ -267,10 +267,14 @@ public class Menu : MonoBehaviour
     /// </summary>
     public void AnimateSideBar(RectTransform targetTransform, int index = 3)
     {
-        StopCoroutine(AnimationManager(targetTransform, index));
+        if (sideBarAnimation != null)
+            StopCoroutine(sideBarAnimation);
         targetTransform.anchoredPosition = new Vector2(300, targetTransform.anchoredPosition.y);
-        StartCoroutine(AnimationManager(targetTransform, index));
+        sideBarAnimation = AnimationManager(targetTransform, index);
+        StartCoroutine(sideBarAnimation);
     }
+
+    IEnumerator sideBarAnimation;
 
     /// <summary>
     /// Index picks what gets refreshed: 1 for bows, 2 for arrows, 3 (the default) for the level

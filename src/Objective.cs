@@ -285,7 +285,7 @@ public class Objective : MonoBehaviour
                 break;
             case ObjectiveCategory.Accuracy:
                 if (bulletsFired == 0)
-                    bulletsFired = enemiesKilled;
+                    bulletsFired = Math.Max(enemiesKilled, 1);
 
                 int enemeyKillCount = ((enemiesKilled * 100) / bulletsFired);
 

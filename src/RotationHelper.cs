@@ -10,6 +10,6 @@ public class RotationHelper : MonoBehaviour
     void Start ()
     {
         // Adds rotation degrees about local X every duration seconds, forever, at constant speed.
-        transform.DORotate(new Vector3(rotation, 0, 0), duration, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+        transform.DORotate(new Vector3(rotation, 0, 0), duration, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1, LoopType.Incremental);
     }
 }

@@ -31,7 +31,7 @@ public class TimeScript : MonoBehaviour
         {
             TimerText.transform.parent.gameObject.SetActive(true);
         }
-        TimerText.text = TimerVal.ToString();
+        TimerText.text = mm_ss ? string.Format("{0:00}:{1:00}", Mathf.Floor(TimerVal / 60f), TimerVal % 60f) : TimerVal.ToString();
     }
 
     /// <summary>

@@ -114,6 +114,8 @@ public class GameplayTests : GameTest
         Assert.Contains(lines, l => l.Contains("Ad shown (3)"));
         Play("click ResumeGP", "wait 1");
         Assert.True(!IsShown("pause_dailoug") && Time.timeScale == 1 && Level.enemies[0].enabled);
+        lines = Play("key Escape", "wait 0.2", "click ResumeGP", "wait 1");
+        Assert.True(Time.timeScale == 1 && !lines.Any(l => l.Contains("Ad shown (3)")));
         Play("click Fire", "wait 0.5", "click Fire", "wait 3");
         Assert.True(IsShown("NoticeDialog") && IsShown("inAppGroupArrows") && !IsShown("inAppGroupCash"));
         Assert.StartsWith("You have 0 arrows left.", TextOf("NoticeDialogText"));

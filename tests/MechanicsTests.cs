@@ -125,9 +125,12 @@ public class MechanicsTests : GameTest
         Play("wait 2.1");
         Assert.True(IsShown("level_complete"));
 
+        // Completed by the zone with nothing shot, even where accuracy is an objective.
+        Constants.SetLevelObjectiveNumberType(7, 1, (int)Objective.ObjectiveCategory.Accuracy);
         StartLevel(7);
-        var lines = Play("enter Player Zone7", "click PlayerTriggered", "wait 2.1");
+        var lines = Play("enter Player Zone7", "click PlayerTriggered", "wait 2.1", "click ObjectDisabler");
         Assert.Contains("Analytics: Level completed Chapter 2:Level:7", lines);
+        Assert.True(IsShown("level_complete"));
         NoErrors();
     }
 

@@ -10,7 +10,7 @@ namespace DG.Tweening
 {
     public enum RotateMode { LocalAxisAdd }
     public enum Ease { Linear }
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Restart, Yoyo, Incremental }
 
     /// <summary>
     /// A tween over `duration` seconds of scaled time, repeated `loops` times (-1 = forever).
@@ -88,10 +88,12 @@ namespace DG.Tweening
         {
             float t = duration > 0 ? elapsed / duration : 1f;
             if (loopType == LoopType.Yoyo && completedLoops % 2 == 1) t = 1f - t;
+            if (loopType == LoopType.Incremental) t += completedLoops;
             Apply(t);
         }
 
-        /// <summary>Puts the target where the tween is: value 0..1 along one loop (linear ease).</summary>
+        /// <summary>Puts the target where the tween is: value 0..1 along one loop (linear ease),
+        /// plus one for each loop done when the loops are incremental.</summary>
         protected abstract void Apply(float value);
 
         /// <summary>The rotation that looks along a direction (yaw about Y, then pitch).</summary>
